@@ -36,7 +36,7 @@ namespace galsaLio
 					}
 				}
 			}
-			System.Security.PermissionSet PS = new System.Security.NamedPermissionSet(Permission);
+			System.Security.PermissionSet PS = MachinePolicy.GetNamedPermissionSet(Permission);
 			System.Security.Policy.IMembershipCondition IMC = new System.Security.Policy.UrlMembershipCondition(Url);
 			System.Security.Policy.PolicyStatement PST = new System.Security.Policy.PolicyStatement(PS);
 			System.Security.Policy.CodeGroup CG = new System.Security.Policy.UnionCodeGroup(IMC,PST);

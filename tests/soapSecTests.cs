@@ -24,12 +24,12 @@ namespace galsaLio
 		public void AddsNamedGroupOnce()
 		{
 			soapSec sec=new soapSec();
-			sec.SetSecurety("Reports","Report server","FullTrust","http://reports.local/*");
-			sec.SetSecurety("Reports","Other","Nothing","http://other.local/*");
+			sec.SetSecurety("Reports","Report server","Nothing","http://reports.local/*");
+			sec.SetSecurety("Reports","Other","FullTrust","http://other.local/*");
 			System.Xml.XmlNode group=(System.Xml.XmlNode)Assert.Single(Saved("Reports"));
 			Assert.Equal("Report server",group.SelectSingleNode("@Description").Value);
 			Assert.Equal("http://reports.local/*",group.SelectSingleNode("IMembershipCondition/@Url").Value);
-			Assert.Equal("FullTrust",group.SelectSingleNode("PermissionSet/@Name").Value);
+			Assert.Single(group.SelectNodes("PermissionSet[@Name='Nothing' and not(@Unrestricted)]"));
 		}
 
 		[Fact]
