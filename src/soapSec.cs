@@ -29,8 +29,8 @@ namespace galsaLio
 				// duplicate name; subclasses and nested groups are not.
 				if (group.GetType()==typeof(System.Security.Policy.UnionCodeGroup))
 				{
-					System.Security.Policy.UnionCodeGroup axx = (System.Security.Policy.UnionCodeGroup)group;
-					if (axx.Name==Name)
+					System.Security.Policy.UnionCodeGroup union = (System.Security.Policy.UnionCodeGroup)group;
+					if (union.Name==Name)
 					{
 						return;
 					}
